@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class LevelDataClass
+{
+    public static bool isFreePlay = false;
+}
