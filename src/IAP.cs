@@ -1,4 +1,5 @@
 using System;
+using PritaLor;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Purchasing;

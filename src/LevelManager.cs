@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using PritaLor;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Analytics;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using PritaLor;
 using UnityEngine;
 
 public class PersistentDataManager : MonoBehaviour

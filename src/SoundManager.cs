@@ -1,4 +1,5 @@
 using UnityEngine.Audio;
+using PritaLor;
 using UnityEngine;
 
 public class SoundManager : MonoBehaviour {

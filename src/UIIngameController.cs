@@ -11,8 +11,11 @@ public class UIIngameController : MonoBehaviour {
     public UIInfoLabel windowCollect;
     public GameObject leftButton;
     public GameObject rightButton;
+    public UIIngameWin windowWin;
+    public UIIngameLose windowLose;
 
     bool isButtonsPressed = false;
+    bool isLevelEnded = false;
 
     PlayerUserControl playerControl;
 
@@ -32,6 +35,18 @@ public class UIIngameController : MonoBehaviour {
         playerControl = GameObject.FindGameObjectWithTag("Godzilla").GetComponent<PlayerUserControl>();
         // The fps counter is visible only in cheat mode.
         fpsCounter.SetActive(PritaLor.GameManager.gm.cheatMode);
+    }
+
+    void Update() {
+        // Once the level's time is up, the win or lose window opens, once.
+        int levelTime = LevelManager.Instance.GetCurrentLevel().levelTime;
+        if (isLevelEnded || levelTime <= 0 || Time.timeSinceLevelLoad <= levelTime)
+            return;
+        isLevelEnded = true;
+        if (LevelManager.Instance.IsLevelTasksDone())
+            windowWin.OnInit();
+        else
+            windowLose.OnInit();
     }
 
     public void OnRageButtonClick() {

@@ -1,0 +1,5 @@
+public enum DayNightTime
+{
+    Day,
+    Night
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class LevelTask
+{
+    public LevelTaskType type;
+    public int count;
+}

@@ -1,0 +1,6 @@
+public enum LevelTaskType
+{
+    None,
+    Buildings,
+    Destroys
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public struct PersistentLevelData
+{
+    public bool unlocked;
+    public bool freeplay;
+}

@@ -1,0 +1,6 @@
+namespace PritaLor
+{
+    public enum GameMode
+    {
+    }
+}

@@ -1,0 +1,7 @@
+public class UIWindowLocked : UIBaseWindow
+{
+    public void Init(int levelIndex)
+    {
+        Show();
+    }
+}

@@ -1,0 +1,7 @@
+public class UIWindowNoCoins : UIBaseWindow
+{
+    public void Init()
+    {
+        Show();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class UtilityController : MonoBehaviour
+{
+    public int scoreValue = 10;
+}
