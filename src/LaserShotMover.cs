@@ -6,7 +6,7 @@ public class LaserShotMover : MonoBehaviour
 
     void Update()
     {
-        transform.Translate(transform.forward * Time.deltaTime * 10 );
+        transform.Translate(Vector3.forward * Time.deltaTime * 10 );
     }
 
     private void OnTriggerEnter(Collider collision)
