@@ -26,7 +26,6 @@ namespace UnityEngine
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 right => rotation * Vector3.right;
         public Transform parent => parentTransform;
-        public int childCount => children.Count;
 
         /// <summary>Keeps the world position and rotation, as Unity does by default.</summary>
         public void SetParent(Transform newParent)
