@@ -84,7 +84,11 @@ public static class Host
                     if (arg == null)
                         Console.WriteLine("Unknown command: " + line);
                     else
+                    {
                         Tap(words[0], arg, words.Length > 2 ? words[2] : null);
+                        // A player's taps land in frames of their own.
+                        Engine.Frame();
+                    }
                     break;
             }
         }
@@ -162,7 +166,9 @@ public static class Host
     }
 
     /// <summary>
-    /// The scene's name, each open window, each active Text, and in a level the monster.
+    /// The scene's name, each open window, and a line for each active object that shows something
+    /// the scripts change: its text and colour, the monster's place and glow, an animation state, a
+    /// scroll position, the safe area, the light and the fog.
     /// </summary>
     public static void Show()
     {
@@ -172,16 +178,56 @@ public static class Host
             if (go.GetComponent<UIBaseWindow>() != null)
                 Console.WriteLine("Window: " + go.name);
 
+            List<string> shown = new List<string>();
             Text text = go.GetComponent<Text>();
             if (text != null)
-                Console.WriteLine(go.name + ": " + text.text);
+            {
+                shown.Add(text.text);
+                if (!text.color.Equals(Color.white))
+                    shown.Add(Rgb(text.color));
+            }
 
-            if (go.CompareTag("Godzilla"))
+            bool monster = go.CompareTag("Godzilla");
+            if (monster)
             {
                 Vector3 p = go.transform.position;
-                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0}: ({1:0.00}, {2:0.00}, {3:0.00}) {4}",
-                    go.name, p.x, p.y, p.z, go.GetComponent<Animator>().state));
+                shown.Add(string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00}, {2:0.00})", p.x, p.y, p.z));
             }
+
+            Animator animator = go.GetComponent<Animator>();
+            if (animator != null && animator.state != null)
+                shown.Add(animator.state);
+
+            if (monster)
+            {
+                Color glow = go.GetComponentInChildren<SkinnedMeshRenderer>().material.GetColor("_EmissionColor");
+                if (glow.r + glow.g + glow.b > 0f)
+                    shown.Add("glow " + Rgb(glow));
+            }
+
+            ScrollRect scroll = go.GetComponent<ScrollRect>();
+            if (scroll != null)
+                shown.Add(scroll.horizontalNormalizedPosition.ToString("0.00", CultureInfo.InvariantCulture));
+
+            if (go.GetComponent<SetCanvasBounds>() != null)
+            {
+                RectTransform panel = (RectTransform)go.transform;
+                shown.Add(string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00})-({2:0.00}, {3:0.00})",
+                    panel.anchorMin.x, panel.anchorMin.y, panel.anchorMax.x, panel.anchorMax.y));
+            }
+
+            Light light = go.GetComponent<Light>();
+            if (light != null)
+                shown.Add(string.Format(CultureInfo.InvariantCulture, "{0:0.00} {1}, fog {2}",
+                    light.intensity, Rgb(light.color), Rgb(RenderSettings.fogColor)));
+
+            if (shown.Count > 0)
+                Console.WriteLine(go.name + ": " + string.Join(" ", shown));
         }
+    }
+
+    static string Rgb(Color c)
+    {
+        return string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00}, {2:0.00})", c.r, c.g, c.b);
     }
 }

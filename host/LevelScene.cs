@@ -21,9 +21,6 @@ public static partial class Scenes
         laserShot.GetComponent<SphereCollider>().isTrigger = true;
         laserShot.GetComponent<SphereCollider>().radius = 0.2f;
 
-        GameObject camera = Make("MainCamera", null, typeof(Camera));
-        camera.tag = "MainCamera";
-        camera.transform.position = new Vector3(0, 6, -10);
         Make("Light", null, typeof(Light));
 
         LevelController levelController = Add<LevelController>("LevelController");
@@ -70,6 +67,11 @@ public static partial class Scenes
         skin.SetColor("_EmissionColor", new Color(1f, 0.3f, 0.1f));
         Add<SkinnedMeshRenderer>("Body", monster).material = skin;
         monster.AddComponent<PlayerRageEmission>();
+
+        // The camera follows the monster, behind and above it.
+        GameObject camera = Make("MainCamera", monster, typeof(Camera));
+        camera.tag = "MainCamera";
+        camera.transform.localPosition = new Vector3(0, 6, -10);
 
         if (index == 2)
         {
@@ -150,7 +152,7 @@ public static partial class Scenes
         UIInfoLabel collect = Hidden(InfoLabel("CollectLabel"));
         hud.windowCollect = collect;
         UIIngameShop shop = Hidden(Shop<UIIngameShop>(Hidden(Add<UIWindowNoCoins>("WindowNoCoins")), collect));
-        shop.coinsText = Label("ShopCoinsText", shop.gameObject, "");
+        shop.coinsText = hud.coinsText;
         hud.uiShop = shop;
         hud.windowWin = Hidden(EndWindow<UIIngameWin>("Win", "Level complete!"));
         hud.windowLose = Hidden(EndWindow<UIIngameLose>("Lose", "Level failed"));

@@ -1,3 +1,4 @@
+using System;
 using PritaLor;
 using UnityEngine;
 using Xunit;
@@ -47,8 +48,16 @@ public class LevelTests : Play
 
         Do("hold LeftArrow", "wait 0.5", "release LeftArrow");
         Assert.True(Monster.x < -0.3f);
-        Assert.True(Find("Godzilla").transform.forward.x < 0f);
+        Vector3 heading = Heading;
+        Assert.True(heading.x < -0.5f);
+
+        // The camera follows the monster, so the heading holds once the key is let go.
+        Do("wait 0.5");
+        Assert.Equal(heading.x, Heading.x, 0.01f);
+        Assert.Equal(heading.z, Heading.z, 0.01f);
     }
+
+    static Vector3 Heading => Find("Godzilla").transform.forward;
 
     [Fact]
     public void ShiftHalvesTheRunAndPauseModeStopsIt()
@@ -69,11 +78,11 @@ public class LevelTests : Play
     {
         Start();
         Do("swipe 10", "wait 0.3", "lift");
-        Assert.True(Monster.x > 0.2f);
+        Assert.True(Heading.x > 0.5f);
 
-        float x = Monster.x;
+        float x = Heading.x;
         Do("HUD OnLeftButtonDown", "wait 0.3", "HUD OnLeftButtonUp");
-        Assert.True(Monster.x < x - 0.2f);
+        Assert.True(Heading.x < x - 0.5f);
         Assert.Equal("ControlButton_Hide", Get<Animator>("LeftButton").state);
         Assert.Equal("ControlButton_Hide", Get<Animator>("RightButton").state);
     }
@@ -137,16 +146,23 @@ public class LevelTests : Play
         Data.rageCount = 2;
         PlayerColliderScript player = Get<PlayerColliderScript>("Godzilla");
 
+        // Each tap is followed by a frame of 1/30 s.
         Do("HUD OnRageButtonClick");
-        Assert.Equal(6f, player.rageTime);
+        Assert.Equal(6f, player.rageTime, 0.05f);
         Do("HUD OnRageButtonClick");
-        Assert.Equal(11f, player.rageTime);
+        Assert.Equal(11f, player.rageTime, 0.1f);
         Assert.False(Active("Shop"));
 
         Do("HUD OnRageButtonClick");
-        Assert.Equal(11f, player.rageTime);
+        Assert.Equal(11f, player.rageTime, 0.1f);
         Assert.True(Active("Shop"));
         Assert.Equal(0f, Time.timeScale);
+
+        // The shop that the tap opened has found the player; it refreshes the HUD.
+        Do("Shop Buy5Rage");
+        Assert.Equal(0, Lines("Player not set"));
+        Assert.Equal("5", Text("Count"));
+        Assert.Equal("500", Text("TextRadiationCounter"));
     }
 
     [Fact]
@@ -249,7 +265,7 @@ public class LevelTests : Play
     }
 
     [Fact]
-    public void AutopilotSteersToBuildingsInItsNearRange()
+    public void AutopilotSteersToBuildingsInItsNearRangeRowAfterRow()
     {
         Start(ai: true);
         Do("wait 10");
@@ -258,6 +274,11 @@ public class LevelTests : Play
         Assert.Equal(1, Lines("New target:Building_0_0"));
         Assert.False(Alive("Building_0_1"));
         Assert.False(Alive("Building_0_0"));
+
+        Do("wait 20");
+        Assert.False(Alive("Building_1_0"));
+        Assert.Equal(1, Lines("New target:Building_2_"));
+        Assert.True(Math.Abs(Monster.x) < 5f);
     }
 
     [Fact]
