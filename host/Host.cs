@@ -191,7 +191,7 @@ public static class Host
             if (monster)
             {
                 Vector3 p = go.transform.position;
-                shown.Add(string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00}, {2:0.00})", p.x, p.y, p.z));
+                shown.Add(Three(p.x, p.y, p.z));
             }
 
             Animator animator = go.GetComponent<Animator>();
@@ -226,8 +226,10 @@ public static class Host
         }
     }
 
-    static string Rgb(Color c)
+    static string Rgb(Color c) => Three(c.r, c.g, c.b);
+
+    static string Three(float a, float b, float c)
     {
-        return string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00}, {2:0.00})", c.r, c.g, c.b);
+        return string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00}, {2:0.00})", a, b, c);
     }
 }
