@@ -50,6 +50,7 @@ public class PlayerAIControl : MonoBehaviour
         }
         else
         {
+            target = null;
             Debug.Log("AI: no target to set");
         }
         if (target != null)

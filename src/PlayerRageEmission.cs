@@ -41,8 +41,8 @@ public class PlayerRageEmission : MonoBehaviour {
 
             if(ignitionTime > 0) {
                 // With preIgnitionTime 2, after 0.5 s the lerp runs from 0.25 toward rageTime at t
-                // = 0.5; t reaches 1 after one second.
-                emission = Mathf.Lerp((preIgnitionTime - ignitionTime) / preIgnitionTime, emission, (preIgnitionTime - ignitionTime));
+                // = 0.25; t reaches 1 after preIgnitionTime.
+                emission = Mathf.Lerp((preIgnitionTime - ignitionTime) / preIgnitionTime, emission, (preIgnitionTime - ignitionTime) / preIgnitionTime);
                 ignitionTime -= delay;
             }
             // Emission is passed through LinearToGammaSpace before it scales the base colour read

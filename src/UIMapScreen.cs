@@ -36,10 +36,9 @@ public class UIMapScreen : MonoBehaviour
             if (button != null) {
                 int id = button.levelId - 1;
 
-                // break rather than continue, so buttons after a bad id are left unrefreshed.
                 if (id < 0 || id >= levels.Length) {
                     Debug.LogWarning("No level data found for " + id);
-                    break;
+                    continue;
                 }
 
                 button.imgLock.SetActive(!levels[id].unlocked);
