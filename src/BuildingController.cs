@@ -36,7 +36,7 @@ public class BuildingController : MonoBehaviour {
 				var buildingMeshRenderer = buildingStruct.buildingMesh.GetComponent<Renderer>();
 				if (buildingMeshRenderer != null)
 				{
-					foreach (Material m in buildingStruct.buildingMesh.GetComponent<Renderer>().materials)
+					foreach (Material m in buildingMeshRenderer.materials)
 					{
 #if UNITY_EDITOR
 						if (UnityEditor.EditorApplication.isPlaying)
@@ -148,9 +148,9 @@ public class BuildingController : MonoBehaviour {
 					{
 						rb.AddForce(gVector);
 
-						torqueVector.x = UnityEngine.Random.Range(-200, 200);
-						torqueVector.y = UnityEngine.Random.Range(-200, 200);
-						torqueVector.z = UnityEngine.Random.Range(-200, 200);
+						torqueVector.x = Random.Range(-200, 200);
+						torqueVector.y = Random.Range(-200, 200);
+						torqueVector.z = Random.Range(-200, 200);
 						rb.AddTorque(torqueVector);
 					}
 				}
@@ -166,7 +166,7 @@ public class BuildingController : MonoBehaviour {
 		// basically - the building's position on ground.
 		Vector3 spawnPosition = transform.position;
 		Vector3 monsterPosition =
-			GameObject.FindGameObjectWithTag("Godzilla").GetComponent<Transform>().position;
+			GameObject.FindGameObjectWithTag("Godzilla").transform.position;
 		BoxCollider buildingCollider = GetComponent<BoxCollider>();
 
 		if (buildingCollider)

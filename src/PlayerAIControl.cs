@@ -62,7 +62,6 @@ public class PlayerAIControl : MonoBehaviour
     void FollowTarget()
     {
         Vector3 targetVector = (target.transform.position - transform.position).normalized;
-        Vector3 currentDirection = transform.forward;
         angle = Vector3.SignedAngle(transform.forward, targetVector, Vector3.up);
 
         if (angle < 10f)

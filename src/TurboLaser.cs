@@ -26,7 +26,7 @@ public class TurboLaser : MonoBehaviour {
         if (target == null) {
             // Searches within radius 3 around the parent, not the turret. Only a Building whose
             // BuildingController reports alive is locked.
-            Collider[] hitColliders = Physics.OverlapSphere(transform.parent.transform.position, 3);
+            Collider[] hitColliders = Physics.OverlapSphere(transform.parent.position, 3);
             if (hitColliders.Length > 0) {
 
                 for (int i = 0; i < hitColliders.Length; i++) {
@@ -59,11 +59,11 @@ public class TurboLaser : MonoBehaviour {
             return;
         }
 
-        GameObject Shot = Instantiate(shot) as GameObject;
-        Shot.transform.position = transform.position;
-        Shot.transform.rotation = transform.rotation;
+        GameObject shotInstance = Instantiate(shot);
+        shotInstance.transform.position = transform.position;
+        shotInstance.transform.rotation = transform.rotation;
         // Every shot is destroyed 2 s after spawning whether or not it hits.
-        Destroy(Shot, 2);   // remove shot object in 2 seconds
+        Destroy(shotInstance, 2);   // remove shot object in 2 seconds
 
         lastShotTime = Time.time;
         isShotReady = false;
@@ -75,9 +75,9 @@ public class TurboLaser : MonoBehaviour {
     /// </summary>
     IEnumerator CheckTarget() {
         while (true) {
-            Collider[] hitColliders = Physics.OverlapSphere(transform.parent.transform.position, 2);
+            Collider[] hitColliders = Physics.OverlapSphere(transform.parent.position, 2);
             if (hitColliders.Length < 1) {
-                hitColliders = Physics.OverlapSphere(this.transform.parent.transform.position, 4);
+                hitColliders = Physics.OverlapSphere(this.transform.parent.position, 4);
             }
 
             for (int i = 0; i < hitColliders.Length; i++) {
@@ -85,7 +85,7 @@ public class TurboLaser : MonoBehaviour {
                     Debug.Log("Target locked: " + hitColliders[i].gameObject.name);
                     this.transform.LookAt(hitColliders[i].gameObject.transform);
 
-                    GameObject Shot = Instantiate(shot, this.transform.position, this.transform.rotation) as GameObject;
+                    Instantiate(shot, this.transform.position, this.transform.rotation);
                     break;
                 }
             }
